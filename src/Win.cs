@@ -97,8 +97,10 @@ namespace Cyteren.TspRegistry.Contract
             get
             {
                 // Read on every access, so the result follows the current Windows identity.
-                System.Security.Principal.WindowsIdentity winIdentity = System.Security.Principal.WindowsIdentity.GetCurrent();
-                return winIdentity.Name.Replace("\\", ".") + "@" + WinClientConstants.IpcPortForRS;
+                using (System.Security.Principal.WindowsIdentity winIdentity = System.Security.Principal.WindowsIdentity.GetCurrent())
+                {
+                    return winIdentity.Name.Replace("\\", ".") + "@" + WinClientConstants.IpcPortForRS;
+                }
             }
         }
 
